@@ -36,7 +36,7 @@ namespace CalradiaExpandedKingdoms.AddCharacterCreationMenus
                 }
                 else if (__instance.Culture.StringId == "rhodok")
                 {
-                    ____characterFeats.SetPropertyValue(DefaultFeats.Cultural.SturgianSnowAgility, 1);
+                    ____characterFeats.SetPropertyValue(DefaultFeats.Cultural.VlandianBattlePerception, 1);
                 }
                 else if (__instance.Culture.StringId == "apolssalian")
                 {

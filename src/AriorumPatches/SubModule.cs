@@ -4,7 +4,6 @@ using TaleWorlds.Core;
 using TaleWorlds.Library;
 using TaleWorlds.ObjectSystem;
 using TaleWorlds.MountAndBlade;
-using HarmonyLib.Tools;
 
 namespace CalradiaExpandedKingdoms.AriorumPatches
 {
