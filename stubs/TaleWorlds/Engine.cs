@@ -12,7 +12,7 @@ namespace TaleWorlds.Library
     public static class BasePath
     {
         /// <summary>The game's root folder: the running program's folder unless the host sets it.</summary>
-        public static string Name { get; set; } = AppDomain.CurrentDomain.BaseDirectory;
+        public static string Name { get; set; } = AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/', '\\') + "/";
     }
 
     public class InformationMessage
