@@ -24,7 +24,7 @@ namespace CalradiaExpandedKingdoms.Example
         }
 
         private static CharacterObject Troop(string id, int tier, string type, params string[] upgradeTargets) =>
-            Add(new CharacterObject(id) { Tier = tier, Level = 1 + 5 * tier, IsInfantry = type == "infantry", IsArcher = type == "archer", IsMounted = type == "cavalry", UpgradeTargets = upgradeTargets.Select(Get<CharacterObject>).ToArray() });
+            Add(new CharacterObject(id) { Tier = tier, Level = 1 + 5 * tier, IsInfantry = type == "infantry", IsArcher = type == "archer", IsMounted = type == "cavalry", UpgradeTargets = upgradeTargets.Length == 0 ? null : upgradeTargets.Select(Get<CharacterObject>).ToArray() });
 
         private static Hero Hero(string id, Clan clan, bool isNoble = true, bool isFemale = false)
         {
@@ -93,7 +93,6 @@ namespace CalradiaExpandedKingdoms.Example
             Kingdom("vlandia");
             Kingdom("ariorum");
             Hero("lady_vlandia", Get<Clan>("clan_vlandia"), isFemale: true);
-            Hero("lady_empire", Get<Clan>("clan_empire"), isFemale: true);
             Clan("clan_free", "vlandia");
             TaleWorlds.CampaignSystem.Hero.MainHero = Clan("player_clan", "vlandia").Leader;
             Clan("looters", "looters", isBanditFaction: true);

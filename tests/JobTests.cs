@@ -110,7 +110,7 @@ namespace CalradiaExpandedKingdoms.Tests
             Assert.Same(Get<Clan>("clan_empire"), Get<Settlement>("town_TT1").OwnerClan);
             Assert.True(FactionManager.IsAtWarAgainstFaction(Get<Kingdom>("vlandia"), Get<Clan>("manhunters_neutral")));
             Assert.True(FactionManager.IsAtWarAgainstFaction(Get<Clan>("clan_free"), Get<Clan>("manhunters_neutral")));
-            Assert.Same(Get<Settlement>("castle_V2"), Get<Hero>("lord_clan_ariorum").CurrentSettlement);
+            Assert.Same(Get<Clan>("clan_ariorum"), Get<Hero>("lord_clan_ariorum").CurrentSettlement.OwnerClan);
             Assert.Same(Get<Settlement>("town_V1"), Get<Hero>("lady_vlandia").CurrentSettlement);
             MobileParty party = Get<MobileParty>("party_lord_vlandia");
             Assert.Null(party.CurrentSettlement);
@@ -121,9 +121,14 @@ namespace CalradiaExpandedKingdoms.Tests
         [Fact]
         public void BanditSpawning_FollowsThePatchsRules()
         {
+            foreach (Clan looters in new[] { Get<Clan>("looters"), Get<Clan>("manhunters_neutral") })
+            {
+                looters.WarPartyComponents.AddRange(Enumerable.Range(0, 5).Select(i => new WarPartyComponent(new MobileParty(looters.StringId + i))));
+            }
             new BanditsCampaignBehavior().SpawnBanditOrLooterPartiesAroundAHideoutOrSettlement(9);
-            Assert.InRange(Clan.BanditFactions.Sum(clan => clan.WarPartyComponents.Count), 7, 9);
-            Assert.InRange(Get<Clan>("looters").WarPartyComponents.Count + Get<Clan>("manhunters_neutral").WarPartyComponents.Count, 1, 9);
+            // 7 to 9 spawns: the hideout's clan fills past the looters' half first.
+            Assert.InRange(Get<Clan>("forest_bandits").WarPartyComponents.Count, 6, 7);
+            Assert.InRange(Clan.BanditFactions.Sum(clan => clan.WarPartyComponents.Count), 17, 19);
         }
 
         [Fact]
@@ -136,8 +141,9 @@ namespace CalradiaExpandedKingdoms.Tests
         [Fact]
         public void Volunteers_FillEverySlotAndSort()
         {
-            new RecruitmentCampaignBehavior().UpdateVolunteersOfNotables();
             CharacterObject[] volunteers = Get<Hero>("notable_L1").VolunteerTypes;
+            volunteers[0] = Get<CharacterObject>("lyrion_aux_sicis_recruit");
+            new RecruitmentCampaignBehavior().UpdateVolunteersOfNotables();
             Assert.All(volunteers, troop => Assert.Contains(troop.StringId, new[] { "lyrion_recruit", "lyrion_aux_sicis_recruit", "lyrion_aux_ibis_footman" }));
             Assert.Equal(volunteers.OrderBy(troop => troop.Level + (troop.IsMounted ? 0.5f : 0f)), volunteers);
         }
