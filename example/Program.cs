@@ -60,7 +60,7 @@ namespace CalradiaExpandedKingdoms.Example
             Console.WriteLine($"7. Owners before character creation: {Owners()}");
             new CharacterCreationState().OnInitialize();
             Console.WriteLine($"   Owners after: {Owners()}");
-            Console.WriteLine($"   Nobles: {string.Join(", ", Get<Clan>("clan_ariorum").Lords.Concat(Get<Clan>("clan_vlandia").Lords).Select(hero => $"{hero.StringId} in {hero.CurrentSettlement?.StringId}"))}");
+            Console.WriteLine($"   Nobles: {string.Join(", ", Get<Clan>("clan_ariorum").Lords.Concat(Get<Clan>("clan_vlandia").Lords).Select(hero => $"{hero.StringId} in {hero.CurrentSettlement?.StringId ?? "a party"}"))}");
             Console.WriteLine($"   Parties: {string.Join(", ", TaleWorlds.ObjectSystem.MBObjectManager.Instance.GetObjectTypeList<MobileParty>().Select(party => $"{party.StringId} in {party.CurrentSettlement?.StringId ?? "the field"} at {party.Position2D}"))}");
             Console.WriteLine($"   vlandia at war with manhunters_neutral: {FactionManager.IsAtWarAgainstFaction(vlandia, Get<Clan>("manhunters_neutral"))}");
 
