@@ -9,6 +9,7 @@ using TaleWorlds.CampaignSystem.CharacterCreationContent;
 using TaleWorlds.CampaignSystem.SandBox.CampaignBehaviors;
 using TaleWorlds.CampaignSystem.SandBox.CampaignBehaviors.BarterBehaviors;
 using TaleWorlds.CampaignSystem.SandBox.CampaignBehaviors.Towns;
+using TaleWorlds.Core;
 using Xunit;
 
 namespace CalradiaExpandedKingdoms.Tests
@@ -30,6 +31,13 @@ namespace CalradiaExpandedKingdoms.Tests
             }
             Hero.OneToOneConversationHero = Get<Hero>("lord_clan_ariorum");
             Assert.False(Sentences["main_option_hostile_1"].OnCondition());
+            var starter = new CampaignGameStarter();
+            Module.OnGameStart(new Game(new OtherGame()), starter);
+            Assert.Empty(starter.CampaignBehaviors);
+        }
+
+        private class OtherGame : GameType
+        {
         }
 
         [Fact]

@@ -116,7 +116,6 @@ namespace TaleWorlds.CampaignSystem
 
     public interface IFaction
     {
-        string StringId { get; }
         CultureObject Culture { get; }
         Hero Leader { get; }
         bool IsKingdomFaction { get; }

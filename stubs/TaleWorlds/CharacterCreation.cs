@@ -30,8 +30,6 @@ namespace TaleWorlds.CampaignSystem.CharacterCreationContent
 
     public class CharacterCreationMenu
     {
-        public CharacterCreationMenu(TextObject title) { Title = title; }
-        public TextObject Title { get; }
         public List<CharacterCreationCategory> MenuCategories { get; } = new List<CharacterCreationCategory>();
 
         public CharacterCreationCategory AddMenuCategory(Func<bool> categoryCondition = null)
@@ -88,7 +86,7 @@ namespace StoryMode.CharacterCreationContent
 
         /// <summary>Adds the parents menu, with no categories of its own here.</summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public void AddParentsMenu(CharacterCreation characterCreation) => characterCreation.AddNewMenu(new CharacterCreationMenu(new TextObject("{=!}Family")));
+        public void AddParentsMenu(CharacterCreation characterCreation) => characterCreation.AddNewMenu(new CharacterCreationMenu());
 
         private void ParentsOnInit(CharacterCreation characterCreation) => ParentsFinalized = false;
 

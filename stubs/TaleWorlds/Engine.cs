@@ -80,7 +80,6 @@ namespace TaleWorlds.ObjectSystem
     {
         protected MBObjectBase(string stringId) { StringId = stringId; }
         public string StringId { get; set; }
-        public override string ToString() => StringId;
     }
 
     /// <summary>The game's objects by id, in the order the host registered them.</summary>
