@@ -129,13 +129,11 @@ namespace CalradiaExpandedKingdoms.Tests
         [Fact]
         public void BanditSpawning_FollowsThePatchsRules()
         {
-            foreach (Clan looters in new[] { Get<Clan>("looters"), Get<Clan>("manhunters_neutral") })
-            {
-                looters.WarPartyComponents.AddRange(Enumerable.Range(0, 5).Select(i => new WarPartyComponent(new MobileParty(looters.StringId + i))));
-            }
+            AddParties("looters", 5);
+            AddParties("manhunters_neutral", 5);
             new BanditsCampaignBehavior().SpawnBanditOrLooterPartiesAroundAHideoutOrSettlement(9);
             // 7 to 9 spawns: the hideout's clan fills past the looters' half first.
-            Assert.InRange(Get<Clan>("forest_bandits").WarPartyComponents.Count, 6, 7);
+            Assert.InRange(Parties("forest_bandits"), 6, 7);
             Assert.InRange(Clan.BanditFactions.Sum(clan => clan.WarPartyComponents.Count), 17, 19);
         }
 

@@ -13,17 +13,7 @@ namespace CalradiaExpandedKingdoms.Tests
     /// <summary>The rules that the jobs rest on, related cases together.</summary>
     public class RuleTests : WorldTest
     {
-        private static int Parties(string clan) => Get<Clan>(clan).WarPartyComponents.Count;
-
         private static void Spawn(int count) => new BanditsCampaignBehavior().SpawnBanditOrLooterPartiesAroundAHideoutOrSettlement(count);
-
-        private static void AddParties(string clan, int count)
-        {
-            for (int i = 0; i < count; i++)
-            {
-                Get<Clan>(clan).WarPartyComponents.Add(new WarPartyComponent(new MobileParty(clan + i)));
-            }
-        }
 
         [Fact]
         public void UpgradeCost_ByTierFirstTargetTypeAndAboveTierSixByTargetLevel()

@@ -23,5 +23,15 @@ namespace CalradiaExpandedKingdoms.Tests
         }
 
         protected static T Get<T>(string id) where T : TaleWorlds.ObjectSystem.MBObjectBase => World.Get<T>(id);
+
+        protected static int Parties(string clan) => Get<Clan>(clan).WarPartyComponents.Count;
+
+        protected static void AddParties(string clan, int count)
+        {
+            for (int i = 0; i < count; i++)
+            {
+                Get<Clan>(clan).WarPartyComponents.Add(new WarPartyComponent(new MobileParty(clan + i)));
+            }
+        }
     }
 }
