@@ -21,7 +21,7 @@ namespace CalradiaExpandedKingdoms.Example
     {
         public static void Main()
         {
-            MBSubModuleBase module = GameHost.LoadModule("Native", "SandBoxCore", "Sandbox", "StoryMode", "CalradiaExpandedKingdoms");
+            MBSubModuleBase module = GameHost.LoadModule("Native", "SandBoxCore", "SandBox", "StoryMode", "CalradiaExpandedKingdoms");
             var sentences = GameHost.StartCampaign(module);
             Console.WriteLine($"1. Start: {module.GetType().FullName} patched {Harmony.GetAllPatchedMethods().Count()} methods; CustomSpawns = {CalradiaExpandedKingdoms.Main.CustomSpawns}");
 

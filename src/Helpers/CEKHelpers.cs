@@ -4,7 +4,7 @@ using TaleWorlds.ObjectSystem;
 namespace CalradiaExpandedKingdoms.Helpers
 {
     /// <summary>
-    /// Looks up the game's objects by id. An unknown id gives null.
+    /// Looks up the game's objects by id. An unknown id gives null, except in GetClanLeaderByID, which throws.
     /// </summary>
     public static class CEKHelpers
     {
