@@ -113,7 +113,10 @@ namespace CalradiaExpandedKingdoms.Tests
         [Fact]
         public void NewCampaign_TakesOwnersFromSettlementsXmlAndPlacesLordsAndParties()
         {
+            // A garrison: a clan's party with no leader.
+            var garrison = TaleWorlds.ObjectSystem.MBObjectManager.Instance.RegisterObject(new MobileParty("garrison_V1") { ActualClan = Get<Clan>("clan_vlandia") });
             new CharacterCreationState().OnInitialize();
+            Assert.Equal(default, garrison.Position2D);
             Assert.Same(Get<Clan>("clan_ariorum"), Get<Settlement>("castle_V2").OwnerClan);
             Assert.Same(Get<Clan>("clan_empire"), Get<Settlement>("town_TT1").OwnerClan);
             Assert.True(FactionManager.IsAtWarAgainstFaction(Get<Kingdom>("vlandia"), Get<Clan>("manhunters_neutral")));
@@ -164,6 +167,8 @@ namespace CalradiaExpandedKingdoms.Tests
             Hero.OneToOneConversationHero = Get<Hero>("lord_clan_vlandia");
             MobileParty.ConversationParty = Get<MobileParty>("caravan_empire");
             Assert.All(Sentences.Values, sentence => Assert.True(sentence.OnCondition()));
+            MobileParty.ConversationParty = null;
+            Assert.False(Sentences["caravan_loot"].OnCondition());
         }
 
         [Fact]

@@ -64,8 +64,7 @@ public class AddCulturesToMenu
 
     /// <summary>
     /// The two ints are passed through unchanged to the base routine. In this file, each culture's
-    /// six options pair the same culture-specific consequence with the base routine. Nordling and
-    /// Vagir keep the first int at 1 for every option and vary only the second.
+    /// six options pair the same culture-specific consequence with the base routine.
     /// </summary>
     private static void NordlingBoyarsCompanionOnConsequence(CharacterCreation characterCreation)
     {
@@ -76,29 +75,29 @@ public class AddCulturesToMenu
 
     private static void NordlingTraderOnConsequence(CharacterCreation characterCreation)
     {
-        SetParentAndOccupationTypeMethodInfo.Invoke(instance, [characterCreation, 1, 3, "", "", true, true]);
+        SetParentAndOccupationTypeMethodInfo.Invoke(instance, [characterCreation, 2, 3, "", "", true, true]);
     }
 
     private static void NordlingFreemanOnConsequence(CharacterCreation characterCreation)
     {
-        SetParentAndOccupationTypeMethodInfo.Invoke(instance, [characterCreation, 1, 4, "", "", true, true]);
+        SetParentAndOccupationTypeMethodInfo.Invoke(instance, [characterCreation, 3, 4, "", "", true, true]);
     }
 
     private static void NordlingArtisanOnConsequence(CharacterCreation characterCreation)
     {
         // The artisan option passes 0 as the second int, while the other Nordling options use 2
         // through 6.
-        SetParentAndOccupationTypeMethodInfo.Invoke(instance, [characterCreation, 1, 0, "", "", true, true]);
+        SetParentAndOccupationTypeMethodInfo.Invoke(instance, [characterCreation, 4, 0, "", "", true, true]);
     }
 
     private static void NordlingHunterOnConsequence(CharacterCreation characterCreation)
     {
-        SetParentAndOccupationTypeMethodInfo.Invoke(instance, [characterCreation, 1, 5, "", "", true, true]);
+        SetParentAndOccupationTypeMethodInfo.Invoke(instance, [characterCreation, 5, 5, "", "", true, true]);
     }
 
     private static void NordlingVagabondOnConsequence(CharacterCreation characterCreation)
     {
-        SetParentAndOccupationTypeMethodInfo.Invoke(instance, [characterCreation, 1, 6, "", "", true, true]);
+        SetParentAndOccupationTypeMethodInfo.Invoke(instance, [characterCreation, 6, 6, "", "", true, true]);
     }
 
     //vagir
@@ -114,27 +113,27 @@ public class AddCulturesToMenu
 
     private static void VagirTraderOnConsequence(CharacterCreation characterCreation)
     {
-        SetParentAndOccupationTypeMethodInfo.Invoke(instance, [characterCreation, 1, 3, "", "", true, true]);
+        SetParentAndOccupationTypeMethodInfo.Invoke(instance, [characterCreation, 2, 3, "", "", true, true]);
     }
 
     private static void VagirFreemanOnConsequence(CharacterCreation characterCreation)
     {
-        SetParentAndOccupationTypeMethodInfo.Invoke(instance, [characterCreation, 1, 4, "", "", true, true]);
+        SetParentAndOccupationTypeMethodInfo.Invoke(instance, [characterCreation, 3, 4, "", "", true, true]);
     }
 
     private static void VagirArtisanOnConsequence(CharacterCreation characterCreation)
     {
-        SetParentAndOccupationTypeMethodInfo.Invoke(instance, [characterCreation, 1, 0, "", "", true, true]);
+        SetParentAndOccupationTypeMethodInfo.Invoke(instance, [characterCreation, 4, 0, "", "", true, true]);
     }
 
     private static void VagirHunterOnConsequence(CharacterCreation characterCreation)
     {
-        SetParentAndOccupationTypeMethodInfo.Invoke(instance, [characterCreation, 1, 5, "", "", true, true]);
+        SetParentAndOccupationTypeMethodInfo.Invoke(instance, [characterCreation, 5, 5, "", "", true, true]);
     }
 
     private static void VagirVagabondOnConsequence(CharacterCreation characterCreation)
     {
-        SetParentAndOccupationTypeMethodInfo.Invoke(instance, [characterCreation, 1, 6, "", "", true, true]);
+        SetParentAndOccupationTypeMethodInfo.Invoke(instance, [characterCreation, 6, 6, "", "", true, true]);
     }
 
     //rhodok

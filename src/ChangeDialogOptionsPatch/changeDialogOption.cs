@@ -67,7 +67,7 @@ namespace CalradiaExpandedKingdoms.ChangeDialogOptionsPatch
         private bool caravan_loot_on_condition_new()
         {
             // This check uses the party's kingdom, not culture as the other conditions do.
-            if (MobileParty.ConversationParty.MapFaction == CEKHelpers.GetKingdomByID("ariorum"))
+            if (MobileParty.ConversationParty?.MapFaction == CEKHelpers.GetKingdomByID("ariorum"))
             {
                 return false;
             }

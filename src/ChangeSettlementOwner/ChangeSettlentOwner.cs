@@ -105,7 +105,7 @@ namespace CalradiaExpandedKingdoms.ChangeSettlementOwner
 
 			foreach (MobileParty mobileParty in MBObjectManager.Instance.GetObjectTypeList<MobileParty>())
 			{
-				if (mobileParty.MapFaction.IsKingdomFaction && !mobileParty.IsCaravan && mobileParty.ActualClan != null)
+				if (mobileParty.MapFaction.IsKingdomFaction && !mobileParty.IsCaravan && mobileParty.ActualClan != null && mobileParty.LeaderHero != null)
 				{
 					if (SettlementGetter(mobileParty.LeaderHero) != null)
 					{

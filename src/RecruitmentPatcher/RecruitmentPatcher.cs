@@ -82,6 +82,8 @@ namespace CalradiaExpandedKingdoms.RecruitmentPatcher
     [HarmonyPatch(typeof(RecruitmentCampaignBehavior), "UpdateVolunteersOfNotables")]
     public class UpdateVolunteersOfNotablesPatch
     {
+        private static readonly Random random = new Random();
+
         /// <summary>
         /// True when slot bit already holds a volunteer. bit is a slot index from 0 to 5.
         /// </summary>
@@ -96,8 +98,6 @@ namespace CalradiaExpandedKingdoms.RecruitmentPatcher
         /// </summary>
         private static CharacterObject GetRecruit(CultureObject cultureObject, Settlement settlement)
         {
-
-            var random = new Random();
 
             CharacterObject custom_recruit = null;
 
