@@ -4,6 +4,7 @@ using TaleWorlds.Core;
 using TaleWorlds.Library;
 using TaleWorlds.ObjectSystem;
 using TaleWorlds.MountAndBlade;
+using CalradiaExpandedKingdoms.Helpers;
 
 namespace CalradiaExpandedKingdoms.AriorumPatches
 {
@@ -11,18 +12,18 @@ namespace CalradiaExpandedKingdoms.AriorumPatches
 		/// Keeps the "ariorum" kingdom out of war proposals, whether it would declare or be the
 		/// target.
 		/// </summary>
-		[HarmonyLib.HarmonyPatch(typeof(TaleWorlds.CampaignSystem.SandBox.CampaignBehaviors.KingdomDecisionProposalBehavior), "ConsiderWar")]
+		[HarmonyPatch(typeof(TaleWorlds.CampaignSystem.SandBox.CampaignBehaviors.KingdomDecisionProposalBehavior), "ConsiderWar")]
 
-	public class AriorumPatch1
+	public class NoWarProposalsWithAriorumPatch
 	{
 		/// <summary>
 		/// Returning false skips the original method, so __result is what the caller sees; false
 		/// means the war is not considered.
 		/// </summary>
-		private static bool Prefix(TaleWorlds.CampaignSystem.Clan clan, TaleWorlds.CampaignSystem.Kingdom kingdom, IFaction otherFaction, ref bool __result)
+		private static bool Prefix(Clan clan, Kingdom kingdom, IFaction otherFaction, ref bool __result)
 		{
 
-			if (otherFaction == CalradiaExpandedKingdoms.Helpers.CEKHelpers.GetKingdomByID("ariorum") || kingdom == CalradiaExpandedKingdoms.Helpers.CEKHelpers.GetKingdomByID("ariorum"))
+			if (otherFaction == CEKHelpers.GetKingdomByID("ariorum") || kingdom == CEKHelpers.GetKingdomByID("ariorum"))
 			{
 				__result = false;
 				return false;
@@ -32,17 +33,17 @@ namespace CalradiaExpandedKingdoms.AriorumPatches
 		}
 	}
 
-	[HarmonyLib.HarmonyPatch(typeof(TaleWorlds.CampaignSystem.SandBox.CampaignBehaviors.BarterBehaviors.DiplomaticBartersBehavior), "ConsiderWar")]
-	public class AriorumPatch2
+	[HarmonyPatch(typeof(TaleWorlds.CampaignSystem.SandBox.CampaignBehaviors.BarterBehaviors.DiplomaticBartersBehavior), "ConsiderWar")]
+	public class NoBarterWarsWithAriorumPatch
 	{
 		/// <summary>
 		/// This prefix has no __result, so skipping it leaves the return value at its default.
 		/// </summary>
-		private static bool Prefix(TaleWorlds.CampaignSystem.Clan clan, IFaction otherMapFaction)
+		private static bool Prefix(Clan clan, IFaction otherMapFaction)
 		{
 			// Checks both the target faction and the clan's own kingdom, so "ariorum" neither
 			// starts nor receives a barter-driven war.
-			if (otherMapFaction == CalradiaExpandedKingdoms.Helpers.CEKHelpers.GetKingdomByID("ariorum") || clan.Kingdom == CalradiaExpandedKingdoms.Helpers.CEKHelpers.GetKingdomByID("ariorum"))
+			if (otherMapFaction == CEKHelpers.GetKingdomByID("ariorum") || clan.Kingdom == CEKHelpers.GetKingdomByID("ariorum"))
 			{
 				return false;
 			}
@@ -50,16 +51,16 @@ namespace CalradiaExpandedKingdoms.AriorumPatches
 		}
 	}
 
-	[HarmonyLib.HarmonyPatch(typeof(TaleWorlds.CampaignSystem.SandBox.CampaignBehaviors.BarterBehaviors.DiplomaticBartersBehavior), "ConsiderClanJoinAsMercenary")]
-	public class AriorumPatch3
+	[HarmonyPatch(typeof(TaleWorlds.CampaignSystem.SandBox.CampaignBehaviors.BarterBehaviors.DiplomaticBartersBehavior), "ConsiderClanJoinAsMercenary")]
+	public class NoMercenariesForAriorumPatch
 	{
 		/// <summary>
 		/// Stops any clan from being considered as a mercenary for "ariorum".
 		/// </summary>
-		private static bool Prefix(TaleWorlds.CampaignSystem.Clan clan, TaleWorlds.CampaignSystem.Kingdom kingdom)
+		private static bool Prefix(Clan clan, Kingdom kingdom)
 		{
 
-			if (kingdom == CalradiaExpandedKingdoms.Helpers.CEKHelpers.GetKingdomByID("ariorum"))
+			if (kingdom == CEKHelpers.GetKingdomByID("ariorum"))
 			{
 				return false;
 			}
@@ -68,16 +69,16 @@ namespace CalradiaExpandedKingdoms.AriorumPatches
 		}
 	}
 
-	[HarmonyLib.HarmonyPatch(typeof(TaleWorlds.CampaignSystem.SandBox.CampaignBehaviors.BarterBehaviors.DiplomaticBartersBehavior), "ConsiderClanJoin")]
-	public class AriorumPatch4
+	[HarmonyPatch(typeof(TaleWorlds.CampaignSystem.SandBox.CampaignBehaviors.BarterBehaviors.DiplomaticBartersBehavior), "ConsiderClanJoin")]
+	public class NoClansJoinAriorumPatch
 	{
 		/// <summary>
 		/// Same block as the mercenary case, but for a clan joining the kingdom outright.
 		/// </summary>
-		private static bool Prefix(TaleWorlds.CampaignSystem.Clan clan, TaleWorlds.CampaignSystem.Kingdom kingdom)
+		private static bool Prefix(Clan clan, Kingdom kingdom)
 		{
 
-			if (kingdom == CalradiaExpandedKingdoms.Helpers.CEKHelpers.GetKingdomByID("ariorum"))
+			if (kingdom == CEKHelpers.GetKingdomByID("ariorum"))
 			{
 				return false;
 			}
