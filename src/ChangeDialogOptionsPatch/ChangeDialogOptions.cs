@@ -134,9 +134,9 @@ namespace CalradiaExpandedKingdoms.ChangeDialogOptionsPatch
                 bool result = false;
                 foreach (Hero hero in Hero.MainHero.Clan.Heroes)
                 {
-                    foreach (Hero hero2 in Hero.OneToOneConversationHero.Clan.Lords)
+                    foreach (Hero lord in Hero.OneToOneConversationHero.Clan.Lords)
                     {
-                        if (Romance.MarriageCourtshipPossibility(hero, hero2))
+                        if (Romance.MarriageCourtshipPossibility(hero, lord))
                         {
                             result = true;
                         }
