@@ -30,7 +30,7 @@ namespace CalradiaExpandedKingdoms.PartySpawnPatch
         /// <summary>
         /// Looked up by name through AccessTools once, when the class is first used.
         /// </summary>
-        public static MethodInfo SpawnAPartyInFactionMethodInfo = AccessTools.Method(typeof(BanditsCampaignBehavior), "SpawnAPartyInFaction", null, null);
+        public static MethodInfo SpawnAPartyInFactionMethodInfo = AccessTools.Method(typeof(BanditsCampaignBehavior), "SpawnAPartyInFaction");
 
         private static bool Prefix(int numberOfBanditsWillBeSpawned, BanditsCampaignBehavior __instance)
         {
@@ -38,11 +38,11 @@ namespace CalradiaExpandedKingdoms.PartySpawnPatch
             {
                 return true;
             }
-            var list = Clan.BanditFactions.ToList<Clan>();
-            var dictionary = new Dictionary<Clan, int>(list.Count);
-            foreach (Clan key in list)
+            var banditClans = Clan.BanditFactions.ToList();
+            var infestedHideoutCounts = new Dictionary<Clan, int>(banditClans.Count);
+            foreach (Clan key in banditClans)
             {
-                dictionary.Add(key, 0);
+                infestedHideoutCounts.Add(key, 0);
             }
 
             // Counts infested hideouts per bandit clan. Each hideout's clan must be among
@@ -51,10 +51,8 @@ namespace CalradiaExpandedKingdoms.PartySpawnPatch
             {
                 if (settlement.IsHideout() && settlement.Hideout.IsInfested && settlement.Hideout.MapFaction is Clan)
                 {
-                    var dictionary2 = dictionary;
                     Clan mapFaction = settlement.Hideout.MapFaction as Clan;
-                    var num = dictionary2[mapFaction];
-                    dictionary2[mapFaction] = num + 1;
+                    infestedHideoutCounts[mapFaction]++;
                 }
             }
 
@@ -62,70 +60,70 @@ namespace CalradiaExpandedKingdoms.PartySpawnPatch
             // 8 around and 2 inside give 11, and 3 hideouts per faction give 33.
             var numberOfPartiesSpawningAroundHideout = Campaign.Current.Models.BanditDensityModel.NumberOfMaximumBanditPartiesAroundEachHideout + Campaign.Current.Models.BanditDensityModel.NumberOfMaximumBanditPartiesInEachHideout + 1;
             var numberOfPartiesSpawningAroundFaction = Campaign.Current.Models.BanditDensityModel.NumberOfMaximumHideoutsAtEachBanditFaction * numberOfPartiesSpawningAroundHideout;
-            int num2 = 0;
-            foreach (Clan clan in list)
+            int banditPartyCount = 0;
+            foreach (Clan clan in banditClans)
             {
-                num2 += clan.WarPartyComponents.Count<WarPartyComponent>();
+                banditPartyCount += clan.WarPartyComponents.Count();
             }
 
             // The request is capped at total capacity minus the parties already out, and never
             // goes below 0. Total capacity is the non-looter clans times the per-faction limit,
             // plus the looter cap.
-            numberOfBanditsWillBeSpawned = Math.Max(0, Math.Min(numberOfBanditsWillBeSpawned, list.Count<Clan>((Clan f) => !IsLooterFaction(f)) * numberOfPartiesSpawningAroundFaction + Campaign.Current.Models.BanditDensityModel.NumberOfMaximumLooterParties - num2));
+            numberOfBanditsWillBeSpawned = Math.Max(0, Math.Min(numberOfBanditsWillBeSpawned, banditClans.Count(f => !IsLooterFaction(f)) * numberOfPartiesSpawningAroundFaction + Campaign.Current.Models.BanditDensityModel.NumberOfMaximumLooterParties - banditPartyCount));
             // The count is then scaled to between about two thirds and the whole of it: 9 becomes
             // 7 plus 0 to 2.
-            numberOfBanditsWillBeSpawned = (int)Math.Ceiling((double)((float)numberOfBanditsWillBeSpawned * 0.667f)) + MBRandom.RandomInt(numberOfBanditsWillBeSpawned / 3);
+            numberOfBanditsWillBeSpawned = (int)Math.Ceiling(numberOfBanditsWillBeSpawned * 0.667f) + MBRandom.RandomInt(numberOfBanditsWillBeSpawned / 3);
             for (int i = 0; i < numberOfBanditsWillBeSpawned; i++)
             {
-                Clan clan2 = null;
-                float num3 = 1f;
+                Clan chosenClan = null;
+                float lowestFillRatio = 1f;
                 // Picks the clan with the lowest fill ratio below 1, and ties keep the earlier
                 // clan. A non-looter clan with no infested hideouts keeps ratio 1 and is never
                 // picked.
-                for (int j = 0; j < list.Count; j++)
+                for (int j = 0; j < banditClans.Count; j++)
                 {
-                    float num4 = 1f;
-                    if (IsLooterFaction(list[j]))
+                    float fillRatio = 1f;
+                    if (IsLooterFaction(banditClans[j]))
                     {
-                        num4 = (float)list[j].WarPartyComponents.Count<WarPartyComponent>() / (float)Campaign.Current.Models.BanditDensityModel.NumberOfMaximumLooterParties;
+                        fillRatio = (float)banditClans[j].WarPartyComponents.Count() / Campaign.Current.Models.BanditDensityModel.NumberOfMaximumLooterParties;
                     }
                     else
                     {
-                        int num5 = dictionary[list[j]];
-                        if (num5 > 0)
+                        int infestedHideouts = infestedHideoutCounts[banditClans[j]];
+                        if (infestedHideouts > 0)
                         {
-                            num4 = (float)list[j].WarPartyComponents.Count<WarPartyComponent>() / (float)(num5 * numberOfPartiesSpawningAroundHideout);
+                            fillRatio = (float)banditClans[j].WarPartyComponents.Count() / (infestedHideouts * numberOfPartiesSpawningAroundHideout);
                         }
                     }
-                    if (num4 < 1f && (clan2 == null || num4 < num3))
+                    if (fillRatio < 1f && (chosenClan == null || fillRatio < lowestFillRatio))
                     {
-                        clan2 = list[j];
-                        num3 = num4;
+                        chosenClan = banditClans[j];
+                        lowestFillRatio = fillRatio;
                     }
                 }
                 // Every clan is at or above capacity, so the remaining spawns are dropped.
-                if (clan2 == null)
+                if (chosenClan == null)
                 {
                     break;
                 }
 
-                if (IsLooterFaction(clan2))
+                if (IsLooterFaction(chosenClan))
                 {
                     // Looter picks are split: rolls up to 16 spawn manhunters_neutral, about one
                     // in six, and the rest spawn looters.
                     int chance = MBRandom.RandomInt(1, 100);
                     if (chance > 16)
                     {
-                        clan2 = MBObjectManager.Instance.GetObject<Clan>("looters");
+                        chosenClan = MBObjectManager.Instance.GetObject<Clan>("looters");
                     }
                     else
                     {
-                        clan2 = MBObjectManager.Instance.GetObject<Clan>("manhunters_neutral");
+                        chosenClan = MBObjectManager.Instance.GetObject<Clan>("manhunters_neutral");
                     }
 
                 }
 
-                SpawnAPartyInFaction(clan2, __instance);
+                SpawnAPartyInFaction(chosenClan, __instance);
             }
             return false;
         }
