@@ -28,20 +28,20 @@ namespace CalradiaExpandedKingdoms.RecruitmentPatcher
                     // Multiplier set by the first target's type: 1.5 for infantry, 1.8 for
                     // archers, 2.2 for anything else. For example, a tier 2 troop upgrading into
                     // archers costs 600 * 1.8 = 1080 XP.
-                    float num;
+                    float multiplier;
                     if (target.IsInfantry)
                     {
-                        num = 1.5f;
+                        multiplier = 1.5f;
                     }
                     else
                     {
                         if (target.IsArcher)
                         {
-                            num = 1.8f;
+                            multiplier = 1.8f;
                         }
                         else
                         {
-                            num = 2.2f;
+                            multiplier = 2.2f;
                         }
                     }
 
@@ -52,19 +52,19 @@ namespace CalradiaExpandedKingdoms.RecruitmentPatcher
 
                     if (__instance.Tier > 6)
                     {
-                        __result = (int)(1.333f * target_level_plus_4 * target_level_plus_4 * num);
+                        __result = (int)(1.333f * target_level_plus_4 * target_level_plus_4 * multiplier);
                         return false;
                     }
 
                     // Tiers 0 to 6 use a fixed base per tier times the multiplier, truncated
                     // toward zero by the int cast.
-                    if (__instance.Tier == 0) { __result = (int)(100f * num); }
-                    if (__instance.Tier == 1) { __result = (int)(300f * num); }
-                    if (__instance.Tier == 2) { __result = (int)(600f * num); }
-                    if (__instance.Tier == 3) { __result = (int)(1000f * num); }
-                    if (__instance.Tier == 4) { __result = (int)(1500f * num); }
-                    if (__instance.Tier == 5) { __result = (int)(2000f * num); }
-                    if (__instance.Tier == 6) { __result = (int)(2500f * num); }
+                    if (__instance.Tier == 0) { __result = (int)(100f * multiplier); }
+                    if (__instance.Tier == 1) { __result = (int)(300f * multiplier); }
+                    if (__instance.Tier == 2) { __result = (int)(600f * multiplier); }
+                    if (__instance.Tier == 3) { __result = (int)(1000f * multiplier); }
+                    if (__instance.Tier == 4) { __result = (int)(1500f * multiplier); }
+                    if (__instance.Tier == 5) { __result = (int)(2000f * multiplier); }
+                    if (__instance.Tier == 6) { __result = (int)(2500f * multiplier); }
                 }
 
             }
@@ -85,11 +85,11 @@ namespace CalradiaExpandedKingdoms.RecruitmentPatcher
         private static readonly Random random = new Random();
 
         /// <summary>
-        /// True when slot bit already holds a volunteer. bit is a slot index from 0 to 5.
+        /// True when the slot already holds a volunteer. slot is an index from 0 to 5.
         /// </summary>
-        private static bool IsBitSet(Hero hero, int bit)
+        private static bool IsSlotFilled(Hero hero, int slot)
         {
-            return hero.VolunteerTypes[bit] != null;
+            return hero.VolunteerTypes[slot] != null;
         }
 
         /// <summary>
@@ -200,22 +200,22 @@ namespace CalradiaExpandedKingdoms.RecruitmentPatcher
                     {
                         if (hero.CanHaveRecruits)
                         {
-                            bool flag = false;
+                            bool changed = false;
                             // Culture comes from the settlement the notable is in, falling back to
                             // the clan's culture.
                             CultureObject cultureObject = ((hero.CurrentSettlement != null) ? hero.CurrentSettlement.Culture : hero.Clan.Culture);
                             CharacterObject basicTroop = cultureObject.BasicTroop;
                             // Rural notables with power 200 or more get a 1.5 factor, which makes
                             // slot upgrades rarer. Everyone else gets 0.5.
-                            double num = (double)((hero.IsRuralNotable && hero.Power >= 200f) ? 1.5f : 0.5f);
-                            float num2 = 200f;
+                            double upgradeRarity = (hero.IsRuralNotable && hero.Power >= 200f) ? 1.5f : 0.5f;
+                            float referencePower = 200f;
                             for (int i = 0; i < 6; i++)
                             {
                                 // Each of the six slots rolls separately against the model's daily
                                 // probability.
                                 if (MBRandom.RandomFloat < Campaign.Current.Models.VolunteerProductionModel.GetDailyVolunteerProductionProbability(hero, i, settlement))
                                 {
-                                    if (!IsBitSet(hero, i))
+                                    if (!IsSlotFilled(hero, i))
                                     {
                                         CharacterObject recruit = GetRecruit(cultureObject, settlement); // Check if the notable should spawn a custom recruit based on settlement
                                                                                                          // set a custom recruit if not null, else set the default recruit
@@ -227,20 +227,20 @@ namespace CalradiaExpandedKingdoms.RecruitmentPatcher
                                         {
                                             hero.VolunteerTypes[i] = basicTroop;
                                         }
-                                        flag = true;
+                                        changed = true;
                                     }
                                     else
                                     {
                                         // Upgrade odds fall as notable power drops. Power 100
                                         // gives 200² / 100² = 4, power 400 gives 0.25, and power
                                         // below 50 counts as 50.
-                                        float num3 = num2 * num2 / (Math.Max(50f, hero.Power) * Math.Max(50f, hero.Power));
-                                        int num4 = hero.VolunteerTypes[i].Level;
-                                        // The chance is 1 in max(2, level * num3 * num * 2.25), so
+                                        float powerRatio = referencePower * referencePower / (Math.Max(50f, hero.Power) * Math.Max(50f, hero.Power));
+                                        int level = hero.VolunteerTypes[i].Level;
+                                        // The chance is 1 in max(2, level * powerRatio * upgradeRarity * 2.25), so
                                         // never above 50%. A level 6 volunteer with power 100 and
                                         // factor 0.5 gives 1 in 27. Troops at level 20 or above
                                         // never upgrade here.
-                                        if (MBRandom.RandomInt((int)Math.Max(2.0, (double)num4 * (double)num3 * (double)num * 2.25)) == 0 && hero.VolunteerTypes[i].UpgradeTargets != null && hero.VolunteerTypes[i].Level < 20)
+                                        if (MBRandom.RandomInt((int)Math.Max(2.0, (double)level * powerRatio * upgradeRarity * 2.25)) == 0 && hero.VolunteerTypes[i].UpgradeTargets != null && hero.VolunteerTypes[i].Level < 20)
                                         {
                                             // Only the culture's basic troop can become the elite
                                             // basic troop. Custom recruits always follow their own
@@ -248,19 +248,19 @@ namespace CalradiaExpandedKingdoms.RecruitmentPatcher
                                             if (hero.VolunteerTypes[i] == basicTroop && HeroHelper.HeroShouldGiveEliteTroop(hero))
                                             {
                                                 hero.VolunteerTypes[i] = cultureObject.EliteBasicTroop;
-                                                flag = true;
+                                                changed = true;
                                             }
                                             else
                                             {
                                                 hero.VolunteerTypes[i] = hero.VolunteerTypes[i].UpgradeTargets[MBRandom.RandomInt(hero.VolunteerTypes[i].UpgradeTargets.Length)];
-                                                flag = true;
+                                                changed = true;
                                             }
                                         }
                                     }
                                 }
                             }
                             // The slots are re-sorted only when at least one changed.
-                            if (flag)
+                            if (changed)
                             {
                                 // Six passes of an adjacent-swap sort, ascending by level, with
                                 // mounted troops counting half a level higher. For two level 6
@@ -279,7 +279,7 @@ namespace CalradiaExpandedKingdoms.RecruitmentPatcher
                                             {
                                                 if (hero.VolunteerTypes[l] != null)
                                                 {
-                                                    if ((float)hero.VolunteerTypes[k].Level + (hero.VolunteerTypes[k].IsMounted ? 0.5f : 0f) > (float)hero.VolunteerTypes[l].Level + (hero.VolunteerTypes[l].IsMounted ? 0.5f : 0f))
+                                                    if (hero.VolunteerTypes[k].Level + (hero.VolunteerTypes[k].IsMounted ? 0.5f : 0f) > hero.VolunteerTypes[l].Level + (hero.VolunteerTypes[l].IsMounted ? 0.5f : 0f))
                                                     {
                                                         CharacterObject characterObject = hero.VolunteerTypes[k];
                                                         hero.VolunteerTypes[k] = hero.VolunteerTypes[l];
